@@ -69,11 +69,11 @@ namespace File_Encryption_Decryption
                     {
                         if (Path.GetExtension(inputFile) == ".zip")
                         {
-                            outputFile = Path.GetDirectoryName(outputFile) + "\\" + Path.GetFileName(inputFile);
+                            outputFile = Path.GetDirectoryName(outputFile) + Path.DirectorySeparatorChar + Path.GetFileName(inputFile);
                         }
                         else
                         {
-                            outputFile = Path.GetDirectoryName(outputFile) + "\\" + Path.GetFileName(inputFile) + ".enc";
+                            outputFile = Path.GetDirectoryName(outputFile) + Path.DirectorySeparatorChar + Path.GetFileName(inputFile) + ".enc";
                         }
 
                         if (!File.Exists(outputFile))
@@ -143,11 +143,11 @@ namespace File_Encryption_Decryption
                     {
                         if (Path.GetExtension(inputFile) == ".zip")
                         {
-                            outputFile = Path.GetDirectoryName(outputFile) + "\\" + Path.GetFileName(inputFile);
+                            outputFile = Path.GetDirectoryName(outputFile) + Path.DirectorySeparatorChar + Path.GetFileName(inputFile);
                         }
                         else if (Path.GetExtension(inputFile)== ".enc")
                         {
-                            outputFile = Path.GetDirectoryName(outputFile) + "\\" + Path.GetFileNameWithoutExtension(inputFile);
+                            outputFile = Path.GetDirectoryName(outputFile) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(inputFile);
                         }
                         else
                         {

@@ -20,9 +20,9 @@ namespace DalreRa
             // Command-line quoting can leave a stray double quote on a folder argument, so quotes
             // are trimmed from both ends before the path is handed to the library.
             strOutPath = strOutPath.Trim(new Char[] { '"' });
-            // The library receives a folder ending in a backslash; a path that already ends in one
-            // gets a second.
-            strOutPath += "\\";
+            // The library receives a folder ending in a directory separator; a path that already
+            // ends in one gets a second.
+            strOutPath += Path.DirectorySeparatorChar;
             
             try
             {
@@ -30,14 +30,14 @@ namespace DalreRa
                 if (strOperation.ToLower() == "e")
                 {
                     Console.WriteLine("Encryption process has started...");
-                    // The library reports its outcome as a numeric string instead of throwing; any
-                    // code not listed below prints nothing.
+                    // The library reports its outcome as a numeric string instead of throwing; a failure
+                    // code is followed by the exception's message.
                     string strOutput = Cryptography.EncryptFile(strInFile, strOutPath);                
                     if (strOutput == "701")
                     {
                         Console.WriteLine("File encrypted successfully!");
                     }
-                    else if (strOutput == "703")
+                    else if (strOutput.StartsWith("703"))
                     {
                         Console.WriteLine("File encryption failed!");
                     }
@@ -68,7 +68,7 @@ namespace DalreRa
                     {
                         Console.WriteLine("File decrypted successfully!");
                     }
-                    else if (strOutput == "704")
+                    else if (strOutput.StartsWith("704"))
                     {
                         Console.WriteLine("File decryption failed");
                     }
