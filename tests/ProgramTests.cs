@@ -91,6 +91,10 @@ namespace DalreRa.Tests
             Assert.EndsWith("\nInvalid extension\n", Run("e", MakeFile("run.sh", new byte[] { 1 }), output));
             Assert.EndsWith("\nInvalid extension\n", Run("d", source, output));
             Assert.EndsWith("\nFile decryption failed\n", Run("d", MakeFile("corrupt.enc", new byte[] { 1, 2, 3 }), output));
+            using (new FileStream(source, FileMode.Open, FileAccess.Read, FileShare.None))
+            {
+                Assert.EndsWith("\nFile encryption failed!\n", Run("e", source, dir));
+            }
         }
     }
 }

@@ -90,7 +90,7 @@ namespace File_Encryption_Decryption
                                     byte[] whoKnows = { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
                                     aesAlg.IV = whoKnows;
 
-                                    using (FileStream fsInput = new FileStream(inputFile, FileMode.Open))
+                                    using (FileStream fsInput = new FileStream(inputFile, FileMode.Open, FileAccess.Read))
                                     {
                                         using (FileStream fsOutput = new FileStream(outputFile, FileMode.Create))
                                         {
@@ -169,7 +169,7 @@ namespace File_Encryption_Decryption
                                     aesAlg.IV = whoKnows;
 
 
-                                    using (FileStream fsInput = new FileStream(inputFile, FileMode.Open))
+                                    using (FileStream fsInput = new FileStream(inputFile, FileMode.Open, FileAccess.Read))
                                     {
                                         using (FileStream fsOutput = new FileStream(outputFile, FileMode.Create))
                                         {
@@ -195,6 +195,9 @@ namespace File_Encryption_Decryption
             }
             catch (Exception ex)
             {
+                // A file that fails to decrypt leaves no partial output behind.
+                if (ex is CryptographicException)
+                    File.Delete(outputFile);
                 return StatusCode.Status_704_DecryptionFailed + ex.Message.ToString();
             }
         }
