@@ -33,27 +33,27 @@ namespace DalreRa
                     // The library reports its outcome as a numeric string instead of throwing; a failure
                     // code is followed by the exception's message.
                     string strOutput = Cryptography.EncryptFile(strInFile, strOutPath);                
-                    if (strOutput == "701")
+                    if (strOutput == StatusCode.Status_701_EncryptionDone)
                     {
                         Console.WriteLine("File encrypted successfully!");
                     }
-                    else if (strOutput.StartsWith("703"))
+                    else if (strOutput.StartsWith(StatusCode.Status_703_EncryptionFailed))
                     {
                         Console.WriteLine("File encryption failed!");
                     }
-                    else if (strOutput == "705")
+                    else if (strOutput == StatusCode.Status_705_DestinationFileAlreadyExists)
                     {
                         Console.WriteLine("Destination file already exists");
                     }
-                    else if (strOutput == "706")
+                    else if (strOutput == StatusCode.Status_706_SourceFileNotExists)
                     {
                         Console.WriteLine("source file does not exists");
                     }
-                    else if (strOutput == "707")
+                    else if (strOutput == StatusCode.Status_707_OutputDirectoryNotExists)
                     {
                         Console.WriteLine("Output directory does not exists");
                     }
-                    else if (strOutput == "708")
+                    else if (strOutput == StatusCode.Status_708_InvalidExtension)
                     {
                         Console.WriteLine("Invalid extension");
                     }
@@ -64,27 +64,27 @@ namespace DalreRa
                     // Success and failure codes differ per operation (702/704 here, 701/703 for
                     // encryption), while 705–708 are shared.
                     string strOutput = Cryptography.DecryptFile(strInFile, strOutPath);
-                    if (strOutput == "702")
+                    if (strOutput == StatusCode.Status_702_DecryptionDone)
                     {
                         Console.WriteLine("File decrypted successfully!");
                     }
-                    else if (strOutput.StartsWith("704"))
+                    else if (strOutput.StartsWith(StatusCode.Status_704_DecryptionFailed))
                     {
                         Console.WriteLine("File decryption failed");
                     }
-                    else if (strOutput == "705")
+                    else if (strOutput == StatusCode.Status_705_DestinationFileAlreadyExists)
                     {
                         Console.WriteLine("Destination file already exists");
                     }
-                    else if (strOutput == "706")
+                    else if (strOutput == StatusCode.Status_706_SourceFileNotExists)
                     {
                         Console.WriteLine("source file does not exists");
                     }
-                    else if (strOutput == "707")
+                    else if (strOutput == StatusCode.Status_707_OutputDirectoryNotExists)
                     {
                         Console.WriteLine("Output directory does not exists");
                     }
-                    else if (strOutput == "708")
+                    else if (strOutput == StatusCode.Status_708_InvalidExtension)
                     {
                         Console.WriteLine("Invalid extension");
                     }
