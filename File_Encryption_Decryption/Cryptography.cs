@@ -87,8 +87,8 @@ namespace File_Encryption_Decryption
                                     aesAlg.BlockSize = 128;
                                     aesAlg.Padding = PaddingMode.PKCS7;
                                     aesAlg.Key = Encoding.UTF8.GetBytes(Extractedkey);
-                                    byte[] whoKnows = { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
-                                    aesAlg.IV = whoKnows;
+                                    byte[] fixedIV = { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
+                                    aesAlg.IV = fixedIV;
 
                                     using (FileStream fsInput = new FileStream(inputFile, FileMode.Open, FileAccess.Read))
                                     {
@@ -165,8 +165,8 @@ namespace File_Encryption_Decryption
                                     aesAlg.BlockSize = 128;
                                     aesAlg.Padding = PaddingMode.PKCS7;
                                     aesAlg.Key = Encoding.UTF8.GetBytes(Extractedkey);
-                                    byte[] whoKnows = { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
-                                    aesAlg.IV = whoKnows;
+                                    byte[] fixedIV = { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
+                                    aesAlg.IV = fixedIV;
 
 
                                     using (FileStream fsInput = new FileStream(inputFile, FileMode.Open, FileAccess.Read))
