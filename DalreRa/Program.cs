@@ -94,7 +94,7 @@ namespace DalreRa
                     Console.WriteLine("Invalid operation");
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 Console.WriteLine("\nEncryption process has failed");
             }

@@ -117,7 +117,7 @@ namespace File_Encryption_Decryption
             }
             catch (Exception ex)
             {
-                return StatusCode.Status_703_EncryptionFailed + ex.Message.ToString();
+                return StatusCode.Status_703_EncryptionFailed + ex.Message;
             }
         }
 
@@ -198,7 +198,7 @@ namespace File_Encryption_Decryption
                 // A file that fails to decrypt leaves no partial output behind.
                 if (ex is CryptographicException)
                     File.Delete(outputFile);
-                return StatusCode.Status_704_DecryptionFailed + ex.Message.ToString();
+                return StatusCode.Status_704_DecryptionFailed + ex.Message;
             }
         }
 
